@@ -107,7 +107,7 @@ public static class Program
 
 	private static string screen()
 	{
-		string text = string.Format(CultureInfo.InvariantCulture, "t={0:0.00} level={1} levels={2} stars={3}", Time.time,
+		string text = string.Format(CultureInfo.InvariantCulture, "t={0:0.00} level={1} profile: levels={2} stars={3}", Time.time,
 			Application.loadedLevelName, MApplication.instance.profile.levels, MApplication.instance.profile.getStars(MApplication.instance.currentLevel));
 		if (Application.loadedLevelName != "Game")
 		{
@@ -118,13 +118,12 @@ public static class Program
 		GameObject finish = Camera.main.GetComponent<Game>().finish;
 		return text + string.Format(CultureInfo.InvariantCulture,
 			" | timer={0} | player hp={1} bar={2:0.00} state={3} x={4:0.00} | enemy hp={5} bar={6:0.00} state={7} x={8:0.00}"
-			+ " | camera x={9:0.00} size={10:0.00} | pause={11} finish={12} stars={13} | effects={14} back={15:0.00} bonus={16}",
+			+ " | camera x={9:0.00} size={10:0.00} | pause={11} finish={12} | effects={13} back={14:0.00} bonus={15}",
 			Camera.main.GetComponent<Game>().labelTimer.text, p.hp, p.hpSlider.value, state(p.activeObj), p.activeObj.transform.position.x,
 			e.hp, e.hpSlider.value, state(e.activeObj), e.activeObj.transform.position.x,
 			Camera.main.transform.position.x, Camera.main.orthographicSize,
 			Camera.main.GetComponent<Game>().pause.active ? "on" : "off",
-			finish.active ? "\"" + finish.GetComponent<MFinish>().label.text + "\"" : "off",
-			finish.active ? finish.GetComponent<MFinish>().stars.Count(s => s.activeSelf) : 0,
+			finish.active ? "\"" + finish.GetComponent<MFinish>().label.text + "\" stars=" + finish.GetComponent<MFinish>().stars.Count(s => s.activeSelf) : "off",
 			GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "hitAnim(Clone)"),
 			GameObject.Find("back").transform.localScale.x, GameObject.Find("bonus") != null ? "on" : "taken");
 	}
