@@ -115,15 +115,16 @@ public static class Program
 		}
 		PlayerScript p = player();
 		EnemyScript e = GameObject.Find("Enemy").GetComponent<EnemyScript>();
-		GameObject finish = Camera.main.GetComponent<Game>().finish;
+		Game game = Camera.main.GetComponent<Game>();
+		MFinish finish = game.finish.GetComponent<MFinish>();
 		return text + string.Format(CultureInfo.InvariantCulture,
 			" | timer={0} | player hp={1} bar={2:0.00} state={3} x={4:0.00} | enemy hp={5} bar={6:0.00} state={7} x={8:0.00}"
 			+ " | camera x={9:0.00} size={10:0.00} | pause={11} finish={12} | effects={13} back={14:0.00} bonus={15}",
-			Camera.main.GetComponent<Game>().labelTimer.text, p.hp, p.hpSlider.value, state(p.activeObj), p.activeObj.transform.position.x,
+			game.labelTimer.text, p.hp, p.hpSlider.value, state(p.activeObj), p.activeObj.transform.position.x,
 			e.hp, e.hpSlider.value, state(e.activeObj), e.activeObj.transform.position.x,
 			Camera.main.transform.position.x, Camera.main.orthographicSize,
-			Camera.main.GetComponent<Game>().pause.active ? "on" : "off",
-			finish.active ? "\"" + finish.GetComponent<MFinish>().label.text + "\" stars=" + finish.GetComponent<MFinish>().stars.Count(s => s.activeSelf) : "off",
+			game.pause.active ? "on" : "off",
+			game.finish.active ? "\"" + finish.label.text + "\" stars=" + finish.stars.Count(s => s.activeSelf) : "off",
 			GameObject.FindGameObjectsWithTag("Untagged").Count(g => g.name == "hitAnim(Clone)"),
 			GameObject.Find("back").transform.localScale.x, GameObject.Find("bonus") != null ? "on" : "taken");
 	}

@@ -108,7 +108,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
