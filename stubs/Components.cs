@@ -83,15 +83,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		internal override Component clone()
-		{
-			Animator copy = (Animator)base.clone();
-			copy.values = new Dictionary<string, int>(values);
-			copy.since = new Dictionary<string, float>(since);
-			copy.events = events.Select(e => new ClipEvent { parameter = e.parameter, message = e.message, value = e.value, seconds = e.seconds }).ToList();
-			return copy;
-		}
 	}
 
 	/// <summary>Alive for its duration after Play.</summary>

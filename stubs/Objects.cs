@@ -114,7 +114,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
 
-		internal virtual Component clone()
+		internal Component clone()
 		{
 			return (Component)MemberwiseClone();
 		}
