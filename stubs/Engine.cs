@@ -55,13 +55,13 @@ namespace UnityEngine
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			physics();
-			foreach (MonoBehaviour b in behaviours())
+			foreach (MonoBehaviour b in behaviours<MonoBehaviour>())
 				if (!b.started && running(b))
 				{
 					b.started = true;
 					send(b, "Start");
 				}
-			foreach (MonoBehaviour b in behaviours())
+			foreach (MonoBehaviour b in behaviours<MonoBehaviour>())
 				if (b.started && running(b))
 					send(b, "Update");
 			foreach (Animator a in behaviours<Animator>())
@@ -224,11 +224,6 @@ namespace UnityEngine
 		private static bool running(MonoBehaviour b)
 		{
 			return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
-		}
-
-		private static List<MonoBehaviour> behaviours()
-		{
-			return behaviours<MonoBehaviour>();
 		}
 
 		private static List<T> behaviours<T>() where T : Component
