@@ -60,7 +60,7 @@ public class EnemyScript : MonoBehaviour {
 	public void dmg(float dmg){
 		// flagTakeDmg gives 0.5 s of invulnerability after a hit, and block also holds it.
 		if (!flagTakeDmg) {
-			GameObject cfx = Instantiate(hitAnim, this.transform.position, new Quaternion(0,0,0,0)) as GameObject;
+			GameObject cfx = Instantiate(hitAnim, this.transform.position, Quaternion.identity) as GameObject;
 			cfx.GetComponent<MyCfxScrip>().play();
 			Destroy(cfx, 2);
 			// E.g. 10 damage at level 2 with persId 1: 10-3=7, floored at 1, then +3 gives 10.

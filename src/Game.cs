@@ -101,6 +101,7 @@ public class Game : MScene
     {
         MApplication.instance.pause = false;
         this.pause.active = false;
+        this.getButton("PauseBtn").collider2D.enabled = true;
     }
 
     public void RetryClick()
@@ -177,9 +178,8 @@ public class Game : MScene
             if (complete)
             {
                 MApplication.instance.profile.setStars(MApplication.instance.currentLevel, stars);
-                // Sets the unlocked level count to current + 1 even when the profile already holds
-                // a higher value.
-                MApplication.instance.profile.levels = MApplication.instance.currentLevel + 1;
+                // Unlocks up to current + 1 and keeps a higher count that the profile already holds.
+                MApplication.instance.profile.levels = Mathf.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel + 1);
             }
         }
     }

@@ -213,7 +213,7 @@ public class PlayerScript : MonoBehaviour
     {
 		if (!this.flagTakeDmg && this.activeObj.GetComponent<Animator>().GetInteger("state") != 6)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.hitAnim, base.transform.position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(this.hitAnim, base.transform.position, Quaternion.identity) as GameObject;
 			gameObject.GetComponent<MyCfxScrip>().play();
 			// The hit effect is removed after 2 s.
 			UnityEngine.Object.Destroy(gameObject, 2f);
@@ -238,6 +238,9 @@ public class PlayerScript : MonoBehaviour
 	{
 		this.hpSlider.value = 0f;
 		PlayerScript.flagDie = true;
+		// Stops a pending reset from overwriting death state 7.
+		base.CancelInvoke("returnToSimpleState");
+		base.CancelInvoke("returnAfterJump");
 		this.activeObj.GetComponent<Animator>().SetInteger("state", 7);
 		base.Invoke("delayFinish", 2f);
 	}

@@ -28,6 +28,7 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 	}
 
 	public struct Rect
@@ -44,6 +45,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 	}

@@ -61,6 +61,7 @@ public class GameTests
 		GameScene.wait(1.1f);
 		Assert.False(game.pause.active);
 		Assert.Equal("98", timer);
+		Assert.True(press("PauseBtn"));
 	}
 
 	[Fact]
@@ -212,10 +213,12 @@ public class GameTests
 	public void DeadPlayerLosesTwoSecondsLater()
 	{
 		start();
+		Assert.True(press("strike"));
 		player.dmg(150f);
 		Assert.Equal(0f, player.hpSlider.value);
 		Assert.Equal(7, state(player.activeObj));
 		GameScene.wait(1.9f);
+		Assert.Equal(7, state(player.activeObj));
 		Assert.Equal("off", shown());
 		GameScene.wait(0.2f);
 		Assert.Equal("You lose0", shown());
@@ -264,6 +267,9 @@ public class GameTests
 		Assert.Equal("You win!" + stars, shown());
 		Assert.True(GameObject.Find("NextBtn").activeSelf);
 		Assert.Equal(stars, MApplication.instance.profile.getStars(3));
+		Assert.Equal(4, MApplication.instance.profile.levels);
+		start(1);
+		enemy.dmg(200f);
 		Assert.Equal(4, MApplication.instance.profile.levels);
 	}
 
