@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 to 25: the effect and helper scripts, in the Game scene where it holds them.</summary>
+/// <summary>The effect and helper scripts, in the Game scene where it holds them.</summary>
 public class EffectTests
 {
 	static GameObject make(string name, Transform parent = null) { return GameScene.make(name, parent, 0f, 0f); }

@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Jobs 1 to 16: the Game scene as the example builds it.</summary>
+/// <summary>The Game scene as the example builds it.</summary>
 public class GameTests
 {
 	internal static void start(int level = 0, int pers = 0)
