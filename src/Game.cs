@@ -82,7 +82,7 @@ public class Game : MScene
 
     private void kostyl()
     {
-        this.maxScore = (float)GameObject.FindGameObjectsWithTag("Bonus").Length;
+        this.maxScore = GameObject.FindGameObjectsWithTag("Bonus").Length;
         recountScore(0);
     }
 

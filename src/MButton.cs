@@ -45,7 +45,7 @@ public class MButton : MonoBehaviour
 	public void disableBtnPOnSev(int seconds)
 	{
 		this.collider2D.enabled = false;
-		base.Invoke("enableBtn", (float)seconds);
+		base.Invoke("enableBtn", seconds);
 	}
 
 	private void enableBtn()

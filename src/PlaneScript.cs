@@ -22,17 +22,17 @@ public class PlaneScript : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++) {
 			// Four rockets, 0.3 s apart: at 0.3, 0.6, 0.9 and 1.2 s.
-			base.Invoke("createRocket", 0.3f * (float)(i + 1));
+			base.Invoke("createRocket", 0.3f * (i + 1));
 		}
 	}
 	private void createRocket()
 	{
-		Vector3 zero = base.transform.position;
+		Vector3 position = base.transform.position;
 		// Spawns 3 units ahead along scaleX, and flies at 20 units/s the same way.
-		zero.x += 3f * base.GetComponent<MSprite>().scaleX;
-		GameObject gameObject = UnityEngine.Object.Instantiate(rocket, zero, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
-		gameObject.GetComponent<MSprite>().scaleX = base.GetComponent<MSprite>().scaleX;
-		gameObject.rigidbody2D.velocity = new Vector2(20f * base.GetComponent<MSprite>().scaleX, 0f);
+		position.x += 3f * base.GetComponent<MSprite>().scaleX;
+		GameObject newRocket = UnityEngine.Object.Instantiate(rocket, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+		newRocket.GetComponent<MSprite>().scaleX = base.GetComponent<MSprite>().scaleX;
+		newRocket.rigidbody2D.velocity = new Vector2(20f * base.GetComponent<MSprite>().scaleX, 0f);
 	}
 	private void Update()
 	{

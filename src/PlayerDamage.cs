@@ -37,7 +37,7 @@ public class PlayerDamage : MonoBehaviour
 		}
 		else if (Vector2.Distance(this.player.transform.position, this.enemy.transform.position) < 5f)
 		{
-			this.enemy.transform.parent.GetComponent<EnemyScript>().dmg((float)UnityEngine.Random.Range(5, 10));
+			this.enemy.transform.parent.GetComponent<EnemyScript>().dmg(UnityEngine.Random.Range(5, 10));
 		}
 	}
 
@@ -50,12 +50,12 @@ public class PlayerDamage : MonoBehaviour
 		{
 			if (Vector2.Distance(this.enemy.transform.position, this.player.transform.position) < 8f)
 			{
-				this.player.transform.parent.GetComponent<PlayerScript>().dmg((float)UnityEngine.Random.Range(20, 30));
+				this.player.transform.parent.GetComponent<PlayerScript>().dmg(UnityEngine.Random.Range(20, 30));
 			}
 		}
 		else if (Vector2.Distance(this.player.transform.position, this.enemy.transform.position) < 8f)
 		{
-			this.enemy.transform.parent.GetComponent<EnemyScript>().dmg((float)UnityEngine.Random.Range(30, 60));
+			this.enemy.transform.parent.GetComponent<EnemyScript>().dmg(UnityEngine.Random.Range(30, 60));
 		}
 	}
 	private void Update()

@@ -46,7 +46,7 @@ public class PlayerScript : MonoBehaviour
 				return;
 			}
 			this.strike();
-			this.strikeBtn.disableBtnPOnSev(1);;
+			this.strikeBtn.disableBtnPOnSev(1);
 		};
 		this.kickBtn.onClick = delegate (MButton a)
 		{
@@ -55,7 +55,7 @@ public class PlayerScript : MonoBehaviour
 				return;
 			}
 			this.kick();
-			this.kickBtn.disableBtnPOnSev(1);;
+			this.kickBtn.disableBtnPOnSev(1);
 		};
 		this.transformToCar.onClick = delegate (MButton a)
 		{
@@ -64,7 +64,7 @@ public class PlayerScript : MonoBehaviour
 				return;
 			}
 			this.transformCar();
-			this.transformToCar.disableBtnPOnSev(15);;
+			this.transformToCar.disableBtnPOnSev(15);
 		};
 		this.transformToPlane.onClick = delegate (MButton a)
 		{
@@ -72,7 +72,7 @@ public class PlayerScript : MonoBehaviour
 			{
 				return;
 			}
-			this.transformToPlane.disableBtnPOnSev(15);;
+			this.transformToPlane.disableBtnPOnSev(15);
 			this.specAttack();
 		};
 		// Block lasts as long as the button is held: state 6 on press, and back to 0 on release or
@@ -128,11 +128,11 @@ public class PlayerScript : MonoBehaviour
 	}
 	private void createBullet()
 	{
-		Vector3 zero = this.createBulletPos.transform.position;
-		zero.x += 1f;
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.web, zero, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
+		Vector3 position = this.createBulletPos.transform.position;
+		position.x += 1f;
+		GameObject bullet = UnityEngine.Object.Instantiate(this.web, position, new Quaternion(0f, 0f, 0f, 0f)) as GameObject;
 		// Moves at 10 units/s in the direction given by the sign of scaleX.
-		gameObject.rigidbody2D.velocity = new Vector2(10f * Mathf.Sign(this.activeObj.GetComponent<MSprite>().scaleX), 0f);
+		bullet.rigidbody2D.velocity = new Vector2(10f * Mathf.Sign(this.activeObj.GetComponent<MSprite>().scaleX), 0f);
 	}
 
 	/// <summary>
@@ -143,12 +143,12 @@ public class PlayerScript : MonoBehaviour
 	{
 		if (this.activeObj.GetComponent<Animator>().GetInteger("state") == 0 || this.activeObj.GetComponent<Animator>().GetInteger("state") == 1)
 		{
-			int num = 1;
+			int dir = 1;
 			if (directicon.x < 0f)
 			{
-				num = -1;
+				dir = -1;
 			}
-			this.rigidbody2D.velocity = new Vector2(2f * (float)num, this.rigidbody2D.velocity.y);
+			this.rigidbody2D.velocity = new Vector2(2f * dir, this.rigidbody2D.velocity.y);
 			this.activeObj.GetComponent<Animator>().SetInteger("state", 1);
 		}
 	}
@@ -169,11 +169,9 @@ public class PlayerScript : MonoBehaviour
     {
 		this.activeObj.GetComponent<Animator>().SetInteger("state", 1);
 		Vector3 position = this.activeObj.transform.position;
-		GameObject[] array = this.conteiners;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < this.conteiners.Length; i++)
         {
-			GameObject gameObject = array[i];
-			gameObject.SetActive(false);
+			this.conteiners[i].SetActive(false);
 	    }
 		float scaleX = this.activeObj.GetComponent<MSprite>().scaleX;
 		this.activeObj = this.conteiners[0];
@@ -193,11 +191,9 @@ public class PlayerScript : MonoBehaviour
 	private void transofrmRobot()
     {
 		Vector3 position = this.activeObj.transform.position;
-		GameObject[] array = this.conteiners;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < this.conteiners.Length; i++)
         {
-			GameObject gameObject = array[i];
-			gameObject.SetActive(false);
+			this.conteiners[i].SetActive(false);
         }
         position.y = 2.4f;
         this.activeObj = this.conteiners[1];
@@ -213,10 +209,10 @@ public class PlayerScript : MonoBehaviour
     {
 		if (!this.flagTakeDmg && this.activeObj.GetComponent<Animator>().GetInteger("state") != 6)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.hitAnim, base.transform.position, Quaternion.identity) as GameObject;
-			gameObject.GetComponent<MyCfxScrip>().play();
+			GameObject cfx = UnityEngine.Object.Instantiate(this.hitAnim, base.transform.position, Quaternion.identity) as GameObject;
+			cfx.GetComponent<MyCfxScrip>().play();
 			// The hit effect is removed after 2 s.
-			UnityEngine.Object.Destroy(gameObject, 2f);
+			UnityEngine.Object.Destroy(cfx, 2f);
 			this.flagTakeDmg = true;
 			base.Invoke("returnFlagtoFalse", 0.5f);
 			this.hp -= dmg;
