@@ -9,7 +9,7 @@ public class EnemyScript : MonoBehaviour {
 	public float hp = 100;
 	public GameObject player;
 	private bool flagAttack;
-	private bool acceptAttackFkag;
+	private bool acceptAttackFlag;
 	public GameObject hitAnim;
 	// Use this for initialization
 	void Start () {
@@ -18,9 +18,9 @@ public class EnemyScript : MonoBehaviour {
 		activeObj = conteiners[(MApplication.instance.currentLevel) % conteiners.Length];
 		activeObj.active = true;
 		// Until this delayed lookup runs, player is null and Update neither turns nor chases.
-		Invoke ("kostyl", 0.1f);
+		Invoke ("findPlayer", 0.1f);
 	}
-	void kostyl(){
+	void findPlayer(){
 		player = GameObject.Find ("player").GetComponent<PlayerScript> ().activeObj;
 	}
 	void strike(){
@@ -42,12 +42,12 @@ public class EnemyScript : MonoBehaviour {
 		activeObj.GetComponent<Animator>().SetInteger ("state", 0);
 		flagAttack = false;
 	}
-	public void move(Vector3 directicon){
+	public void move(Vector3 direction){
 		// Only idle (0) or walking (1) may start movement, so attacks, blocks and jumps run
 		// uninterrupted.
 		if (activeObj.GetComponent<Animator> ().GetInteger ("state") == 0 || activeObj.GetComponent<Animator> ().GetInteger ("state") == 1) {
 			int dir = 1;
-			if (directicon.x < 0)
+			if (direction.x < 0)
 				dir = -1;
 			rigidbody2D.velocity = new Vector2 (2 * dir, rigidbody2D.velocity.y);
 			activeObj.GetComponent<Animator> ().SetInteger ("state", 1);
@@ -139,12 +139,12 @@ public class EnemyScript : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.tag == "Player") {
-			acceptAttackFkag = true;
+			acceptAttackFlag = true;
 		}
 	}
 	void OnTriggerExit2D(Collider2D other){
 		if (other.gameObject.tag == "Player") {
-			acceptAttackFkag = false;
+			acceptAttackFlag = false;
 		}
 	}
 	void Update () {
@@ -158,7 +158,7 @@ public class EnemyScript : MonoBehaviour {
 			}
 			// Damps velocity 5% per frame, so the decay rate depends on frame rate.
 			rigidbody2D.velocity *= 0.95f;
-			if (!acceptAttackFkag)
+			if (!acceptAttackFlag)
 				range ();
 			else
 				melee ();

@@ -50,7 +50,7 @@ public class Game : MScene
         };
         // Defers the bonus count by 0.02 s. FindGameObjectsWithTag only sees objects that are
         // active at the moment it runs.
-        Invoke("kostyl",0.02f);
+        Invoke("countBonuses",0.02f);
         Invoke("showAdToTrue",10);
         labelTimer.text = time.ToString();
         Invoke("decTime",1);
@@ -80,7 +80,7 @@ public class Game : MScene
         this.flagShowAd = true;
     }
 
-    private void kostyl()
+    private void countBonuses()
     {
         this.maxScore = GameObject.FindGameObjectsWithTag("Bonus").Length;
         recountScore(0);

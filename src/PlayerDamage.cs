@@ -14,9 +14,9 @@ public class PlayerDamage : MonoBehaviour
 	{
 		// activeObj is read 0.1 s after start, once PlayerScript.Start has chosen it from
 		// conteiners.
-		base.Invoke("kostyl", 0.1f);
+		base.Invoke("findFighters", 0.1f);
 	}
-	private void kostyl()
+	private void findFighters()
 	{
 		this.enemy = GameObject.Find("Enemy").GetComponent<EnemyScript>().activeObj;
 		this.player = GameObject.Find("player").GetComponent<PlayerScript>().activeObj;

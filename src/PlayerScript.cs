@@ -139,12 +139,12 @@ public class PlayerScript : MonoBehaviour
 	/// Only from idle or walking. Negative x moves left and anything else moves right, at 2
 	/// units/s; vertical velocity is kept so jumps and falls continue.
 	/// </summary>
-	public void move(Vector3 directicon)
+	public void move(Vector3 direction)
 	{
 		if (this.activeObj.GetComponent<Animator>().GetInteger("state") == 0 || this.activeObj.GetComponent<Animator>().GetInteger("state") == 1)
 		{
 			int dir = 1;
-			if (directicon.x < 0f)
+			if (direction.x < 0f)
 			{
 				dir = -1;
 			}
